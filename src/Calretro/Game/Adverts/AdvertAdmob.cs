@@ -54,7 +54,7 @@ namespace Calretro.Game.Adverts
 
         private int randomCountShow
         {
-            get { return showCountMin + Mathf.RoundToInt(UnityEngine.Random.value * showCountMax); }
+            get { return showCountMin + Mathf.RoundToInt(UnityEngine.Random.value * (showCountMax - showCountMin)); }
         }
 
         private int countToShow;
@@ -100,6 +100,12 @@ namespace Calretro.Game.Adverts
 
         public void ShowInterstitial()
         {
+            countToShow--;
+            if (countToShow <= 0 && interstitial != null && interstitial.IsLoaded())
+            {
+                interstitial.Show();
+                countToShow = randomCountShow;
+            }
         }
 
         private void RequestInterstitial()
@@ -139,6 +145,10 @@ namespace Calretro.Game.Adverts
 
         public void ShowReward()
         {
+            if (isReward)
+            {
+                reward.Show();
+            }
         }
 
         private void RequestReward()
@@ -235,7 +245,7 @@ namespace Calretro.Game.Adverts
                 foreach (var ro in rewardedObjects)
                 {
                     GameObject go = GameObject.Instantiate(ro.unit, ro.position, ro.rotation);
-                    go.name = string.Format("[Admob Clone - {0}", ro.unit.name);
+                    go.name = string.Format("[Admob Clone - {0}]", ro.unit.name);
                 }
             }
 
