@@ -173,8 +173,7 @@ namespace Calretro.Game.Anim
                 currCellIndex = clipIndex % clip.cells.Count;
                 currClip = clip;
                 currCell = currClip.cells[currCellIndex];
-                // Here the raw waitTime is used as seconds, not as basic ticks.
-                waitTime = currCell.waitTime;
+                waitTime = BASIC_FRAME_TIME + BASIC_FRAME_TIME * currCell.waitTime;
           
                 return true;
             }

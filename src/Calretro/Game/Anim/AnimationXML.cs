@@ -34,7 +34,11 @@ namespace Calretro.Game.Anim
 
         public Material GetMaterial()
         {
-            return null;
+            if (m_material == null)
+            {
+                m_material = Resources.Load<Material>(materialName);
+            }
+            return m_material;
         }
     }
 
