@@ -162,7 +162,7 @@ namespace Calretro.Game.FxMove
 					// Each turn pauses for stopTime with unitWait shown; the unit passed here
 					// appears when motion resumes.
 					currentStop = this.stopTime;
-					ActiveUnitWait(unitFromAToB);
+					ActiveUnitWait(unitFromBToA);
 				}
 			}
 			else
@@ -172,7 +172,7 @@ namespace Calretro.Game.FxMove
 					lastDirection = Direction.right;
 
 					currentStop = this.stopTime;
-					ActiveUnitWait(unitFromBToA);
+					ActiveUnitWait(unitFromAToB);
 				}
 			}
 
