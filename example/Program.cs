@@ -93,6 +93,10 @@ public static class Program
         mover.unitFromAToB = Child(mover.movingObject.transform, "GoingRight", Vector3.zero);
         mover.unitFromBToA = Child(mover.movingObject.transform, "GoingLeft", Vector3.zero);
         mover.unitWait = Child(mover.movingObject.transform, "Waiting", Vector3.zero);
+        foreach (GameObject unit in new[] { mover.unitFromAToB, mover.unitFromBToA, mover.unitWait })
+        {
+            unit.SetActive(false);
+        }
         mover.offsetTime = 0.5f;
         mover.stopTime = 0.5f;
         mover.displacementTime = 0.5f;
