@@ -33,8 +33,8 @@ namespace GoogleMobileAds.Api
 
     public abstract class Ad
     {
-        string unitId;
-        bool loaded;
+        protected string unitId;
+        protected bool loaded;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<EventArgs> OnAdOpening;
@@ -42,9 +42,8 @@ namespace GoogleMobileAds.Api
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad { add { } remove { } }
         public event EventHandler<EventArgs> OnAdLeavingApplication { add { } remove { } }
 
-        protected void Load(string adUnitId)
+        protected void Load()
         {
-            unitId = adUnitId;
             loaded = true;
             Raise(OnAdLoaded);
         }
@@ -78,30 +77,23 @@ namespace GoogleMobileAds.Api
                 handler(this, EventArgs.Empty);
             }
         }
-
-        protected void Unload()
-        {
-            loaded = false;
-        }
     }
 
     public class InterstitialAd : Ad
     {
-        readonly string adUnitId;
-
         public InterstitialAd(string adUnitId)
         {
-            this.adUnitId = adUnitId;
+            unitId = adUnitId;
         }
 
         public void LoadAd(AdRequest request)
         {
-            Load(adUnitId);
+            Load();
         }
 
         public void Destroy()
         {
-            Unload();
+            loaded = false;
         }
     }
 
@@ -114,7 +106,8 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            Load(adUnitId);
+            unitId = adUnitId;
+            Load();
         }
 
         protected override void Shown()

@@ -165,16 +165,8 @@ namespace UnityEngine
         public float b;
         public float a;
 
-        public Color(float r, float g, float b, float a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
-
-        public static Color white { get { return new Color(1, 1, 1, 1); } }
-        public static Color red { get { return new Color(1, 0, 0, 1); } }
+        public static Color white { get { return new Color { r = 1, g = 1, b = 1, a = 1 }; } }
+        public static Color red { get { return new Color { r = 1, a = 1 }; } }
     }
 
     public static class Mathf
