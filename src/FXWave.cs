@@ -4,7 +4,7 @@ using UnityEngine;
 // leaving the border vertices in place.
 
 [AddComponentMenu("Scripts/FX/FXWave")]
-[RequireComponent(typeof(Plane))]
+[RequireComponent(typeof(MeshFilter))]
 public class FXWave : MonoBehaviour
 {
 	#region Variables

@@ -134,10 +134,6 @@ namespace UnityEngine
         }
     }
 
-    public struct Plane
-    {
-    }
-
     public class TooltipAttribute : Attribute
     {
         public TooltipAttribute(string tooltip)
