@@ -22,7 +22,7 @@ namespace Calretro.Game.Fx
 		{
 			// A new state machine on each enable restarts from StInit, which captures the time
 			// scale current at that moment.
-			states = new States(new States.StateMethod(StInit), false);
+			states = new States(StInit, false);
 			instance = gameObject;
 		}
 
