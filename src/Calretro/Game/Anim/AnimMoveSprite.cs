@@ -74,8 +74,7 @@ namespace Calretro.Game.Anim
             if (animInfo != null)
                 return;
             XmlSerializer serializer = new XmlSerializer(typeof(AnimationInfo));
-            AnimationInfo info = serializer.Deserialize(new StringReader(xmlAnim.text)) as AnimationInfo;
-            animInfo = info;
+            animInfo = serializer.Deserialize(new StringReader(xmlAnim.text)) as AnimationInfo;
 
             if (sprite == null)
             {
