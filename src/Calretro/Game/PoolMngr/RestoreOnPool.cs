@@ -79,7 +79,7 @@ namespace Calretro.Game.PoolMngr
 
 		Vector3 saveDataPos;
 
-		Quaternion saveDateRot;
+		Quaternion saveDataRot;
 
 		public void OnRestore()
 		{
@@ -102,14 +102,14 @@ namespace Calretro.Game.PoolMngr
 			if (findUnit != null)
 			{
 				findUnit.localPosition = saveDataPos;
-				findUnit.localRotation = saveDateRot;
+				findUnit.localRotation = saveDataRot;
 				saveUnit = Object.Instantiate(findUnit.gameObject);
 				if (saveUnit != null)
 				{
 					saveActiveUnit = findUnit.gameObject.activeSelf;
 					saveUnit.SetActive(false);
 					saveUnit.transform.localPosition = saveDataPos;
-					saveUnit.transform.localRotation = saveDateRot;
+					saveUnit.transform.localRotation = saveDataRot;
 					saveUnit.transform.parent = root;
 					// Instantiate appends "(Clone)", so the name is reset to let the next Find
 					// match this copy.
@@ -127,7 +127,7 @@ namespace Calretro.Game.PoolMngr
 			if (u != null)
 			{
 				saveDataPos = u.localPosition;
-				saveDateRot = u.localRotation;
+				saveDataRot = u.localRotation;
 			}
 		}
 	}
